@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "CheatManagerConfig", menuName = "Manager Config/Cheat Config")]
+public class CheatManagerConfig : BaseManagerConfig
+{
+
+}

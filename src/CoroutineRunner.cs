@@ -1,0 +1,7 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Matches MonoBehaviour.StartCoroutine(IEnumerator), so that method can be passed directly.
+/// </summary>
+public delegate Coroutine CoroutineRunner(IEnumerator enumarator);

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Matches MonoBehaviour.StopCoroutine(Coroutine); pass the handle a CoroutineRunner returned.
+/// </summary>
+public delegate void CoroutineStopper(Coroutine enumarator);

@@ -1,0 +1,6 @@
+using UnityEngine;
+[CreateAssetMenu(fileName = "UIManagerConfig", menuName = "Manager Config/UI Config")]
+public class UIManagerConfig : BaseManagerConfig
+{
+    
+}
