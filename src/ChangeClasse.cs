@@ -16,14 +16,14 @@ public class ChangeClasse : MonoBehaviour
     Coroutine m_StartCountDown;
     private void OnTriggerEnter(Collider other)
     {
+        // Re-entering before the countdown ends cancels it, so the lock is not lifted while
+        // the player is inside.
+        if (other.gameObject.tag == "Player" && m_StartCountDown != null)
+        {
+            StopCoroutine(m_StartCountDown);
+        }
         if (other.gameObject.tag == "Player" && !m_CharacterChange)
         {
-            // Re-entering before the countdown ends cancels it, so the lock is not lifted while
-            // the player is inside.
-            if(m_StartCountDown != null)
-            {
-                StopCoroutine(m_StartCountDown);
-            }
             CharacterData m_PlayerData = other.gameObject.GetComponent<CharacterData>();
             if (m_PlayerData.isMaxLevel)
             {

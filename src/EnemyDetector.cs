@@ -28,11 +28,14 @@ public class EnemyDetector : MonoBehaviour
 
     private void SetCamTarget()
     {
+        // Resetting to 0 makes targeting restart at the first entry when enemies come back
+        // into range, or when the target has left the list (it died or walked out of range).
+        if (m_EnemyIndex >= m_EnemyInRange.Count)
+        {
+            m_EnemyIndex = 0;
+        }
         if (m_EnemyInRange.Count == 0)
         {
-            // Resetting to 0 makes targeting restart at the first entry when enemies come back
-            // into range.
-            m_EnemyIndex = 0;
             m_CameraControllerScript.target = null;
             return;
         }

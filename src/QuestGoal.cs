@@ -1,11 +1,6 @@
 using UnityEngine;
 using System;
 
-public enum GoalType
-{
-    KILL,
-    GATHERING
-}
 [Serializable]
 public class QuestGoal 
 {

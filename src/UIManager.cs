@@ -75,12 +75,12 @@ public class UIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses the current level as the index into m_LevelStats, so the class needs an entry at that
-    /// index.
+    /// Uses the current level as the index into m_LevelStats; at max level, which is one past the
+    /// last entry, it reads the last entry.
     /// </summary>
     public void UpdatePlayerStatsText()
     {
-        int m_currentClassLevel = m_player.currentLevel;
+        int m_currentClassLevel = m_player.isMaxLevel ? m_player.currentClass.m_LevelStats.Count - 1 : m_player.currentLevel;
         m_PlayerStatsText.text = "Classe: " + m_player.currentClass.m_Name + "\nNiveau: " + m_player.currentLevel +
             "\n\nProchain Niveau dans : " + (m_player.currentClass.m_LevelStats[m_currentClassLevel].m_NextLevelExperience - m_player.currentExperience) + 
             "Exp\n\nPoint de vies maximum: " + m_player.maxHp + "\n\nDégat minimum: " + m_player.attackMin + "\n\nDégat maximum: " + m_player.attackMax;
