@@ -48,7 +48,7 @@ public abstract class Play
     /// </summary>
     protected static void Engage()
     {
-        Run("axis 0 1", "wait 52", "axis 0 0", "wait 70");
+        Run("axis 0 1", "wait 52", "axis 0 0", "wait 90");
     }
 
     protected static void KillBugs()
