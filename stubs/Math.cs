@@ -40,12 +40,35 @@ namespace UnityEngine
             return new Vector3(a_Left.y * a_Right.z - a_Left.z * a_Right.y, a_Left.z * a_Right.x - a_Left.x * a_Right.z, a_Left.x * a_Right.y - a_Left.y * a_Right.x);
         }
 
-        public static Vector3 operator +(Vector3 a_Left, Vector3 a_Right) { return new Vector3(a_Left.x + a_Right.x, a_Left.y + a_Right.y, a_Left.z + a_Right.z); }
-        public static Vector3 operator -(Vector3 a_Left, Vector3 a_Right) { return new Vector3(a_Left.x - a_Right.x, a_Left.y - a_Right.y, a_Left.z - a_Right.z); }
-        public static Vector3 operator -(Vector3 a_Vector) { return new Vector3(-a_Vector.x, -a_Vector.y, -a_Vector.z); }
-        public static Vector3 operator *(Vector3 a_Vector, float a_Scale) { return new Vector3(a_Vector.x * a_Scale, a_Vector.y * a_Scale, a_Vector.z * a_Scale); }
-        public static Vector3 operator *(float a_Scale, Vector3 a_Vector) { return a_Vector * a_Scale; }
-        public static Vector3 operator /(Vector3 a_Vector, float a_Scale) { return a_Vector * (1 / a_Scale); }
+        public static Vector3 operator +(Vector3 a_Left, Vector3 a_Right)
+        {
+            return new Vector3(a_Left.x + a_Right.x, a_Left.y + a_Right.y, a_Left.z + a_Right.z);
+        }
+
+        public static Vector3 operator -(Vector3 a_Left, Vector3 a_Right)
+        {
+            return new Vector3(a_Left.x - a_Right.x, a_Left.y - a_Right.y, a_Left.z - a_Right.z);
+        }
+
+        public static Vector3 operator -(Vector3 a_Vector)
+        {
+            return new Vector3(-a_Vector.x, -a_Vector.y, -a_Vector.z);
+        }
+
+        public static Vector3 operator *(Vector3 a_Vector, float a_Scale)
+        {
+            return new Vector3(a_Vector.x * a_Scale, a_Vector.y * a_Scale, a_Vector.z * a_Scale);
+        }
+
+        public static Vector3 operator *(float a_Scale, Vector3 a_Vector)
+        {
+            return a_Vector * a_Scale;
+        }
+
+        public static Vector3 operator /(Vector3 a_Vector, float a_Scale)
+        {
+            return a_Vector * (1 / a_Scale);
+        }
 
         public override string ToString()
         {
