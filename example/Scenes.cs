@@ -151,7 +151,7 @@ public static class Scenes
             ["resume"] = () => { UIManager.m_Instance.m_PauseScreen.SetActive(false); buttons.CallPauseGame(); },
             ["stats"] = () => { UIManager.m_Instance.m_PlayerStatScreen.SetActive(true); buttons.UpdatePlayerStatsUI(); },
             ["menu"] = () => buttons.LoadSceneByIndex(0),
-            ["accept"] = () => { questGiver.AcceptQuest(); buttons.CallPauseGame(); },
+            ["accept"] = questGiver.AcceptQuest,
             ["quit"] = buttons.QuitGame,
         };
     }

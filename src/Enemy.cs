@@ -39,6 +39,11 @@ public class Enemy : Unit
         base.Start();
     }
 
+    private void OnDestroy()
+    {
+        (Engine.m_HeroManager.m_Config as HeroManagerConfig).OnHeroChange -= SetTarget;
+    }
+
     private void LateUpdate()
     {
         // Billboards the health canvas so it faces the same way as the player camera.

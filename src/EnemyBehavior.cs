@@ -162,8 +162,7 @@ public class EnemyBehavior : MonoBehaviour
     }
 
     /// <summary>
-    /// Unsubscribes from the persistent config event; Enemy never removes its own SetTarget
-    /// handler.
+    /// Unsubscribes from the persistent config event, as Enemy does for its SetTarget handler.
     /// </summary>
     private void OnDestroy()
     {

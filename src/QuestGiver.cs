@@ -37,5 +37,7 @@ public class QuestGiver : MonoBehaviour
         UIManager.m_Instance.QuestFollowUIUpdate(m_Quest);
         // Sets the global quest last, after the tracker shows its current progress.
         Engine.m_GameManager.m_Quest = m_Quest;
+        // Closing the window toggles back the pause that OpenQuestWindow set.
+        Engine.m_GameManager.PauseGame();
     }
 }

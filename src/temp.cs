@@ -32,9 +32,9 @@ public class temp : MonoBehaviour
         m.uv = new Vector2[]
         {
             new Vector2(0,0),
-            new Vector2(0,1),
+            new Vector2(1,0),
             new Vector2(1,1),
-            new Vector2(1,0)
+            new Vector2(0,1)
         };
         // Two triangles sharing vertices 0 and 2 cover the quad.
         m.triangles = new int[] { 0, 1, 2, 0, 2, 3 };

@@ -88,7 +88,7 @@ public class FlowTests : Play
         Mesh mesh = Assert.Single(GameObject.FindObjectsOfType<MeshFilter>()).mesh;
         Assert.Equal("ScriptedMesh", mesh.name);
         Assert.Equal(new[] { new Vector3(-1, -2, 0), new Vector3(1, -2, 0), new Vector3(1, 2, 0), new Vector3(-1, 2, 0) }, mesh.vertices);
-        Assert.Equal(new[] { new Vector2(0, 0), new Vector2(0, 1), new Vector2(1, 1), new Vector2(1, 0) }, mesh.uv);
+        Assert.Equal(new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(1, 1), new Vector2(0, 1) }, mesh.uv);
         Assert.Equal(new[] { 0, 1, 2, 0, 2, 3 }, mesh.triangles);
         Assert.All(mesh.normals, a_Normal => Assert.Equal(Vector3.forward, a_Normal));
     }
