@@ -140,7 +140,7 @@ public static class Scenes
 
         GameObject quad = Node("Quad", null, 0, 0, 30);
         quad.AddComponent<MeshFilter>();
-        temp scriptedQuad = quad.AddComponent<temp>();
+        QuadMesh scriptedQuad = quad.AddComponent<QuadMesh>();
         scriptedQuad.width = 1;
         scriptedQuad.height = 2;
 

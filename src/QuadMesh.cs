@@ -4,7 +4,7 @@ using UnityEngine;
 /// Builds a flat quad in the local XY plane at Start and assigns it to this object's MeshFilter, so
 /// the object must have a MeshFilter component.
 /// </summary>
-public class temp : MonoBehaviour
+public class QuadMesh : MonoBehaviour
 {
     public float width;
     public float height;
