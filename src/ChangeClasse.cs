@@ -24,8 +24,8 @@ public class ChangeClasse : MonoBehaviour
         }
         if (other.gameObject.tag == "Player" && !m_CharacterChange)
         {
-            CharacterData m_PlayerData = other.gameObject.GetComponent<CharacterData>();
-            if (m_PlayerData.isMaxLevel)
+            CharacterData playerData = other.gameObject.GetComponent<CharacterData>();
+            if (playerData.isMaxLevel)
             {
                 // HeroChange destroys the entering object and spawns the new class in its place.
                 Engine.m_HeroManager.HeroChange(other.gameObject, m_NewClasse);
@@ -34,7 +34,7 @@ public class ChangeClasse : MonoBehaviour
             else
             {               
                 // Shows the required level as the number of level entries of the current class.
-                UIManager.m_Instance.CallPopUpScreen("Vous n'êtes pas niveau " + m_PlayerData.currentClass.m_LevelStats.Count);
+                UIManager.m_Instance.CallPopUpScreen("Vous n'êtes pas niveau " + playerData.currentClass.m_LevelStats.Count);
             }
         }
     }

@@ -4,4 +4,4 @@ using UnityEngine;
 /// <summary>
 /// Matches MonoBehaviour.StartCoroutine(IEnumerator), so that method can be passed directly.
 /// </summary>
-public delegate Coroutine CoroutineRunner(IEnumerator enumarator);
+public delegate Coroutine CoroutineRunner(IEnumerator a_Enumerator);

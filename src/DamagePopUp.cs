@@ -67,7 +67,7 @@ public class DamagePopUp : MonoBehaviour
     /// Spawns the configured prefab at the canvas pose and parents it there, so the prefab needs a
     /// DamagePopUp and a Text component.
     /// </summary>
-    public static DamagePopUp m_Create(GameObject a_Canvas, float a_DamageAmount)
+    public static DamagePopUp Create(GameObject a_Canvas, float a_DamageAmount)
     {
         Transform damagePopUpTransform = Instantiate((Engine.m_GameManager.m_Config as GameManagerConfig).m_DamagePopUp, a_Canvas.transform.position, a_Canvas.transform.rotation);
         damagePopUpTransform.parent = a_Canvas.transform;

@@ -58,7 +58,7 @@ public class Enemy : Unit
     {
         m_Behavior.anim.SetTrigger("IsHurted");
 
-        DamagePopUp.m_Create(m_Canvas, a_Amount);
+        DamagePopUp.Create(m_Canvas, a_Amount);
 
         int damageTaken = base.TakeDamage(a_Amount);
         // Treats a base result of 0 or less as death.

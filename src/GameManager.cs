@@ -33,7 +33,7 @@ public class GameManager : BaseManager
 
         UIManager.m_Instance.QuestFollowUIUpdate(m_Quest);
 
-        if (m_Quest.m_Goal.m_IsReach())
+        if (m_Quest.m_Goal.IsReached())
         {
             // The reward is granted before Complete, which clears m_Quest.
             m_Player.ExperienceGain(m_Quest.m_ExperienceReward);

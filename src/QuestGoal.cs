@@ -12,7 +12,7 @@ public class QuestGoal
     /// Met when the count reaches the target: a 3-kill goal is met at 3 or more, and a target of 0
     /// or less is met at once.
     /// </summary>
-    public bool m_IsReach()
+    public bool IsReached()
     {
         return (CurrentAmount >= m_RequireAmount);
     }

@@ -80,9 +80,9 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void UpdatePlayerStatsText()
     {
-        int m_currentClassLevel = m_player.isMaxLevel ? m_player.currentClass.m_LevelStats.Count - 1 : m_player.currentLevel;
+        int currentClassLevel = m_player.isMaxLevel ? m_player.currentClass.m_LevelStats.Count - 1 : m_player.currentLevel;
         m_PlayerStatsText.text = "Classe: " + m_player.currentClass.m_Name + "\nNiveau: " + m_player.currentLevel +
-            "\n\nProchain Niveau dans : " + (m_player.currentClass.m_LevelStats[m_currentClassLevel].m_NextLevelExperience - m_player.currentExperience) + 
+            "\n\nProchain Niveau dans : " + (m_player.currentClass.m_LevelStats[currentClassLevel].m_NextLevelExperience - m_player.currentExperience) + 
             "Exp\n\nPoint de vies maximum: " + m_player.maxHp + "\n\nDégat minimum: " + m_player.attackMin + "\n\nDégat maximum: " + m_player.attackMax;
     }
 

@@ -54,11 +54,11 @@ public class QuestTests : Play
     public void AGoalIsReachedAtItsTargetAndAbove()
     {
         QuestGoal goal = new QuestGoal { m_RequireAmount = 2, CurrentAmount = 1 };
-        Assert.False(goal.m_IsReach());
+        Assert.False(goal.IsReached());
         goal.CurrentAmount = 2;
-        Assert.True(goal.m_IsReach());
+        Assert.True(goal.IsReached());
         goal.CurrentAmount = 3;
-        Assert.True(goal.m_IsReach());
+        Assert.True(goal.IsReached());
     }
 
     [Fact]
