@@ -63,7 +63,7 @@ public class CharacterData : Unit
         // This is always taken from UIManager, replacing any screen set in the inspector.
         m_GameOverScreen = UIManager.m_Instance.m_GameOverScreen;
 
-        m_ExperienceBarUI.fillAmount = (float)(currentExperience / m_CurrentClass.m_LevelStats[m_CurrentLevel].m_NextLevelExperience);
+        m_ExperienceBarUI.fillAmount = currentExperience / m_CurrentClass.m_LevelStats[m_CurrentLevel].m_NextLevelExperience;
 
         // Change the game state to Hero, so that Camera will know to follow it.
         Engine.m_HeroManager.HeroChange(this.gameObject, null);
@@ -147,7 +147,7 @@ public class CharacterData : Unit
     {
         m_LevelText.text = a_CurrentLevel.ToString();
         m_ExperienceBarText.text = a_CurrentExp.ToString() + "/" + a_NextLevelExp.ToString();
-        m_ExperienceBarUI.fillAmount = (float)a_CurrentExp / (float)a_NextLevelExp;
+        m_ExperienceBarUI.fillAmount = (float)a_CurrentExp / a_NextLevelExp;
     }
 
     public override int TakeDamage(int a_Amount)

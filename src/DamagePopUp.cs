@@ -27,7 +27,7 @@ public class DamagePopUp : MonoBehaviour
 
         // Starts at 5 units per second upward; the line below damps this by 8 per second, so the
         // rise eases out quickly.
-        m_MoveVector = new Vector3(0, 1f) * 5f;
+        m_MoveVector = Vector3.up * 5f;
     }
 
     private void Update()

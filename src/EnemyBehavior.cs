@@ -131,13 +131,11 @@ public class EnemyBehavior : MonoBehaviour
     /// </summary>
     public void Attack()
     {
-        Collider[] hitCollider = Physics.OverlapSphere(m_AttackPoint.position, m_AttackRange, (int)m_PlayerLayer);
+        Collider[] hitCollider = Physics.OverlapSphere(m_AttackPoint.position, m_AttackRange, m_PlayerLayer);
 
         foreach (var collider in hitCollider)
         {
-            int damageMin = m_EnemyScript.attackMin;
-            int damageMax = m_EnemyScript.attackMax;
-            int damage = m_EnemyScript.DealDamage(damageMin, damageMax);
+            int damage = m_EnemyScript.DealDamage(m_EnemyScript.attackMin, m_EnemyScript.attackMax);
             m_PlayerData.TakeDamage(damage);
         }
 

@@ -14,7 +14,7 @@ public class EnemyDetector : MonoBehaviour
     //---------------------------------------
     //getter
     public List<GameObject> enemyInRange { get { return m_EnemyInRange; } set { m_EnemyInRange = value; } }
-    public int enemyIndex { get { return m_EnemyIndex; ; } set { m_EnemyIndex = value; } }
+    public int enemyIndex { get { return m_EnemyIndex; } set { m_EnemyIndex = value; } }
 
     private void Awake()
     {

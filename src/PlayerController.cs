@@ -365,9 +365,7 @@ public class PlayerController : MonoBehaviour
         for (int i = 0; i < enemiesToDamage.Length; i++)
         {
             // Damage is rolled separately for every enemy hit.
-            int attackMin = m_CharacterData.attackMin;
-            int attackMax = m_CharacterData.attackMax;
-            int currentDmgDealt = m_CharacterData.DealDamage(attackMin, attackMax);
+            int currentDmgDealt = m_CharacterData.DealDamage(m_CharacterData.attackMin, m_CharacterData.attackMax);
 
             // Every collider on m_EnemyLayer must carry an Enemy component.
             enemiesToDamage[i].GetComponent<Enemy>().TakeDamage(currentDmgDealt);
